@@ -1,3 +1,5 @@
+[assembly: System.Reflection.AssemblyVersion(AssemblyVersion.MAJOR_VERSION + "." + AssemblyVersion.MINOR_VERSION + "." + AssemblyVersion.REVISION_VERSION)]
+
 /// <summary>
 /// Version parts kept as string constants.
 /// </summary>

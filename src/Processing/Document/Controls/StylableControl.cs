@@ -5,7 +5,6 @@ using iText.Kernel.Colors;
 using iText.Layout.Borders;
 using iText.Layout.Element;
 using iText.Layout.Properties;
-using iText.Layout.Renderer;
 
 namespace CALRIBEX.LANVARO.Processing.Document.Controls
 {
@@ -71,7 +70,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 
             // The content cell starts with no border or padding. Border and padding come only from
             // the style during Render.
-            this._cell.SetBorder(Border.NO_BORDER);
+            this._cell.SetBorder(iText.Layout.Borders.Border.NO_BORDER);
             this._cell.SetPadding(0f);
         }
 
@@ -79,7 +78,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
         {
             _style = new ElementStyle(this, parentStyle, templateStyle);
 
-            this._cell.SetBorder(Border.NO_BORDER);
+            this._cell.SetBorder(iText.Layout.Borders.Border.NO_BORDER);
             this._cell.SetPadding(0f);
         }
 
@@ -133,7 +132,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 
             // The table is built from this control's own margins. The cells below are built from
             // the applied style's margins, and the two must agree on which margin columns exist.
-            Table table = new Table(this.GetTableColumnSizes());
+            iText.Layout.Element.Table table = new iText.Layout.Element.Table(this.GetTableColumnSizes());
 
             table.SetHorizontalAlignment(HorizontalAlignment.LEFT);
 
@@ -167,7 +166,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
                 Cell topMarginCell = new Cell(1, colspan);
 
                 topMarginCell.SetMinHeight(margin.Top.Points);
-                topMarginCell.SetBorder(Border.NO_BORDER);
+                topMarginCell.SetBorder(iText.Layout.Borders.Border.NO_BORDER);
                 topMarginCell.SetPadding(0.0f);
 
                 table.AddCell(topMarginCell);
@@ -178,7 +177,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
                 Cell leftMarginCell = new Cell();
 
                 leftMarginCell.SetPadding(0.0f);
-                leftMarginCell.SetBorder(Border.NO_BORDER);
+                leftMarginCell.SetBorder(iText.Layout.Borders.Border.NO_BORDER);
 
                 table.AddCell(leftMarginCell);
             }
@@ -284,7 +283,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
                 Cell rightMarginCell = new Cell();
 
                 rightMarginCell.SetPadding(0.0f);
-                rightMarginCell.SetBorder(Border.NO_BORDER);
+                rightMarginCell.SetBorder(iText.Layout.Borders.Border.NO_BORDER);
 
                 table.AddCell(rightMarginCell);
             }
@@ -307,7 +306,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
                 Cell bottomMarginCell = new Cell(0, colspan);
 
                 bottomMarginCell.SetMinHeight(margin.Bottom.Points);
-                bottomMarginCell.SetBorder(Border.NO_BORDER);
+                bottomMarginCell.SetBorder(iText.Layout.Borders.Border.NO_BORDER);
                 bottomMarginCell.SetPadding(0.0f);
 
                 table.AddCell(bottomMarginCell);

@@ -1,0 +1,95 @@
+// Stand-in for iText 7 (kernel: PDF, page sizes, colours, fonts): only the members that src/ calls,
+// handing the real work to iTextSharp.LGPLv2.Core.
+using System.IO;
+using Sharp = iTextSharp.text;
+
+namespace iText.Kernel.Pdf
+{
+    public class PdfWriter
+    {
+        public PdfWriter(Stream stream)
+        {
+            Stream = stream;
+        }
+
+        internal Stream Stream { get; private set; }
+    }
+
+    public class PdfDocument
+    {
+        public PdfDocument(PdfWriter writer)
+        {
+            Writer = writer;
+        }
+
+        internal PdfWriter Writer { get; private set; }
+    }
+}
+
+namespace iText.Kernel.Geom
+{
+    public class PageSize
+    {
+        public PageSize(float width, float height)
+        {
+            Rectangle = new Sharp.Rectangle(width, height);
+        }
+
+        internal Sharp.Rectangle Rectangle { get; private set; }
+    }
+}
+
+namespace iText.Kernel.Colors
+{
+    public class Color
+    {
+        internal Color(Sharp.BaseColor color)
+        {
+            Base = color;
+        }
+
+        internal Sharp.BaseColor Base { get; private set; }
+    }
+
+    public class DeviceRgb : Color
+    {
+        internal DeviceRgb(Sharp.BaseColor color) : base(color)
+        {
+        }
+    }
+
+    public static class WebColors
+    {
+        /// <summary>
+        /// Takes "#rgb", "#rrggbb" or a colour name.
+        /// </summary>
+        public static DeviceRgb GetRGBColor(string name)
+        {
+            return new DeviceRgb(Sharp.html.WebColors.GetRgbColor(name));
+        }
+    }
+}
+
+namespace iText.Kernel.Font
+{
+    public class PdfFont
+    {
+        internal PdfFont(Sharp.pdf.BaseFont font)
+        {
+            Base = font;
+        }
+
+        internal Sharp.pdf.BaseFont Base { get; private set; }
+    }
+
+    public static class PdfFontFactory
+    {
+        /// <summary>
+        /// Embeds the font program; "Windows-1252" is the code page that iTextSharp calls "Cp1252".
+        /// </summary>
+        public static PdfFont CreateFont(iText.IO.Font.FontProgram program, string encoding)
+        {
+            return new PdfFont(Sharp.pdf.BaseFont.CreateFont(program.Path, encoding.Replace("Windows-", "Cp"), Sharp.pdf.BaseFont.EMBEDDED));
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using CALRIBEX.LANVARO.Processing.Document;
+using CALRIBEX.LANVARO.Processing.Document.Controls;
+using Xunit;
+
+namespace CALRIBEX.LANVARO.Tests
+{
+    public class DocumentTests
+    {
+        [Fact]
+        public void RendersPagesPanelAndTable()
+        {
+            var document = new Document();
+            var first = document.AddPage();
+            var panel = new Panel();
+            panel.Style.Border.FromPoints(1, "#ff0000");
+            panel.Controls.Add(new TextBlock("Inside the panel"));
+            first.Controls.Add(panel);
+            var table = new Table();
+            table.Header.AddHeaders("Item", "Quantity");
+            var row = table.AddRow();
+            row.AddCell("Apples");
+            row.AddCell(3);
+            row = table.AddRow();
+            row.AddCell("Pears");
+            row.AddCell(5);
+            first.Controls.Add(table);
+            document.AddPage(PageSize.A5, PageOrientation.Landscape).Controls.Add(new TextBlock("Second page"));
+
+            using (var pdf = Pdf.Render(document))
+            {
+                Assert.Equal(2, pdf.NumberOfPages);
+                Assert.Equal("Inside the panel Item Quantity Apples 3 Pears 5", pdf.Text(1));
+                Assert.Equal("Second page", pdf.Text(2));
+                Assert.Equal((595d, 842d), (pdf.GetPage(1).Width, pdf.GetPage(1).Height));
+                Assert.Equal((595d, 420d), (pdf.GetPage(2).Width, pdf.GetPage(2).Height));
+            }
+        }
+    }
+}

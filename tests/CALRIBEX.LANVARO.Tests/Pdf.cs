@@ -1,0 +1,33 @@
+using System.IO;
+using System.Linq;
+using UglyToad.PdfPig;
+using Document = CALRIBEX.LANVARO.Processing.Document.Document;
+
+namespace CALRIBEX.LANVARO.Tests
+{
+    /// <summary>
+    /// Renders a document through Document.Render(Stream) and reads the PDF back.
+    /// </summary>
+    internal static class Pdf
+    {
+        public static PdfDocument Render(Document document)
+        {
+            var stream = new MemoryStream();
+            document.Render(stream);
+            return PdfDocument.Open(stream.ToArray());
+        }
+
+        public static PdfDocument Open(byte[] pdf)
+        {
+            return PdfDocument.Open(pdf);
+        }
+
+        /// <summary>
+        /// The words of one page (numbered from 1), joined by spaces.
+        /// </summary>
+        public static string Text(this PdfDocument pdf, int page)
+        {
+            return string.Join(" ", pdf.GetPage(page).GetWords().Select(w => w.Text));
+        }
+    }
+}
