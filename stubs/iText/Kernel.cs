@@ -23,6 +23,27 @@ namespace iText.Kernel.Pdf
         }
 
         internal PdfWriter Writer { get; private set; }
+
+        internal PdfDocumentInfo Info { get; } = new PdfDocumentInfo();
+
+        public PdfDocumentInfo GetDocumentInfo()
+        {
+            return Info;
+        }
+    }
+
+    /// <summary>
+    /// The PDF's document information; a null value is left out.
+    /// </summary>
+    public class PdfDocumentInfo
+    {
+        internal string Title, Subject, Author, Creator, Keywords;
+
+        public PdfDocumentInfo SetTitle(string title) { Title = title; return this; }
+        public PdfDocumentInfo SetSubject(string subject) { Subject = subject; return this; }
+        public PdfDocumentInfo SetAuthor(string author) { Author = author; return this; }
+        public PdfDocumentInfo SetCreator(string creator) { Creator = creator; return this; }
+        public PdfDocumentInfo SetKeywords(string keywords) { Keywords = keywords; return this; }
     }
 }
 

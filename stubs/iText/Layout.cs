@@ -10,17 +10,19 @@ namespace iText.Layout
 {
     /// <summary>
     /// Turns each finished element into iTextSharp's objects when it is added. The PDF is opened
-    /// with the first element, so the margins set before that apply to the first page.
+    /// with the first element, so the margins and document information set before that apply.
     /// </summary>
     public class Document
     {
         private readonly Sharp.Document _document;
         private readonly Sharp.pdf.PdfWriter _writer;
+        private readonly PdfDocumentInfo _info;
 
         public Document(PdfDocument pdf, PageSize pageSize, bool immediateFlush)
         {
             _document = new Sharp.Document(pageSize.Rectangle);
             _writer = Sharp.pdf.PdfWriter.GetInstance(_document, pdf.Writer.Stream);
+            _info = pdf.Info;
         }
 
         /// <summary>
@@ -69,6 +71,11 @@ namespace iText.Layout
         {
             if (!_document.IsOpen())
             {
+                if (_info.Title != null) _document.AddTitle(_info.Title);
+                if (_info.Subject != null) _document.AddSubject(_info.Subject);
+                if (_info.Author != null) _document.AddAuthor(_info.Author);
+                if (_info.Creator != null) _document.AddCreator(_info.Creator);
+                if (_info.Keywords != null) _document.AddKeywords(_info.Keywords);
                 _document.Open();
             }
         }

@@ -35,5 +35,32 @@ namespace CALRIBEX.LANVARO.Tests
                 Assert.Equal((595d, 420d), (pdf.GetPage(2).Width, pdf.GetPage(2).Height));
             }
         }
+
+        [Fact]
+        public void MetadataReachesTheDocumentInformation()
+        {
+            var document = new Document();
+            document.AddPage().Controls.Add(new TextBlock("Body"));
+            document.Meta.Title = "Quarterly report";
+            document.Meta.Subject = "Sales";
+            document.Meta.Author = "Jane Roe";
+            document.Meta.Creator = "Reporting";
+            document.Meta.Keywords.Add("sales");
+            document.Meta.Keywords.Add("north");
+
+            using (var pdf = Pdf.Render(document))
+            {
+                var info = pdf.Information;
+                Assert.Equal(("Quarterly report", "Sales", "Jane Roe", "Reporting", "sales, north"), (info.Title, info.Subject, info.Author, info.Creator, info.Keywords));
+            }
+
+            var empty = new Document();
+            empty.AddPage().Controls.Add(new TextBlock("Body"));
+            using (var pdf = Pdf.Render(empty))
+            {
+                Assert.Null(pdf.Information.Title);
+                Assert.Null(pdf.Information.Keywords);
+            }
+        }
     }
 }

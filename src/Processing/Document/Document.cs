@@ -189,6 +189,7 @@ namespace CALRIBEX.LANVARO.Processing.Document
                 if (keyword == null) keyword = key;
                 else keyword += ", " + key;
             }
+            pdf.GetDocumentInfo().SetTitle(Meta.Title).SetSubject(Meta.Subject).SetAuthor(Meta.Author).SetCreator(Meta.Creator).SetKeywords(keyword);
 
             Render();
 
