@@ -1,3 +1,4 @@
+using System;
 using CALRIBEX.LANVARO.Processing.Document;
 using CALRIBEX.LANVARO.Processing.Document.Controls;
 using Xunit;
@@ -60,6 +61,39 @@ namespace CALRIBEX.LANVARO.Tests
             {
                 Assert.Null(pdf.Information.Title);
                 Assert.Null(pdf.Information.Keywords);
+            }
+        }
+
+        private class TextTemplate : ITemplate
+        {
+            private readonly string _text;
+
+            public TextTemplate(string text)
+            {
+                _text = text;
+            }
+
+            public void InstantiateIn(Control control)
+            {
+                control.Controls.Add(new TextBlock(_text));
+            }
+        }
+
+        [Fact]
+        public void TemplatesAreInstantiatedInEachPage()
+        {
+            var document = new Document { HeaderTemplate = new TextTemplate("Document header") };
+            document.AddPage().Controls.Add(new TextBlock("First body"));
+            var second = document.AddPage();
+            second.HeaderTemplate = new TextTemplate("Page header");
+            second.FooterTemplate = new TextTemplate("Page footer");
+            second.Controls.Add(new TextBlock("Second body"));
+
+            using (var pdf = Pdf.Render(document))
+            {
+                Assert.Equal("First body Document header", pdf.Text(1));
+                Assert.Equal("Second body Page header Page footer", pdf.Text(2));
+                Assert.True(pdf.Word(2, "footer").BoundingBox.Top < pdf.Word(2, "body").BoundingBox.Bottom);
             }
         }
     }

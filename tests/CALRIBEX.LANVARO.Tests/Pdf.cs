@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UglyToad.PdfPig;
+using UglyToad.PdfPig.Content;
 using Document = CALRIBEX.LANVARO.Processing.Document.Document;
 
 namespace CALRIBEX.LANVARO.Tests
@@ -28,6 +29,14 @@ namespace CALRIBEX.LANVARO.Tests
         public static string Text(this PdfDocument pdf, int page)
         {
             return string.Join(" ", pdf.GetPage(page).GetWords().Select(w => w.Text));
+        }
+
+        /// <summary>
+        /// The first word on the page with that text.
+        /// </summary>
+        public static Word Word(this PdfDocument pdf, int page, string text)
+        {
+            return pdf.GetPage(page).GetWords().First(w => w.Text == text);
         }
     }
 }

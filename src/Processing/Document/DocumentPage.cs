@@ -102,9 +102,14 @@ namespace CALRIBEX.LANVARO.Processing.Document
             {
                 Document.HeaderTemplate.InstantiateIn(this);
             }
+            // The footer's controls come after the page's body, so they render below it.
+            if (FooterTemplate != null)
+            {
+                FooterTemplate.InstantiateIn(this);
+            }
 
             // Children go through pre-render before any of them render, and both steps come after
-            // the header, so header controls are included in both passes.
+            // the header and footer, so their controls are included in both passes.
             PreRenderChildren();
             RenderChildren();
 
