@@ -29,12 +29,12 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 
 		public Table()
 		{
-			_header = new TableHeader(this);
 			// Alternating and heading styles inherit from the row style, so changes to RowStyle
 			// flow into both.
 			_rowStyle = new ElementStyle(this, this.Style);
 			_alternatingRowStyle = new ElementStyle(this, _rowStyle, _rowStyle);
 			_headingStyle = new ElementStyle(this, _rowStyle, _rowStyle);
+			_header = new TableHeader(this);
 		}
 
 		public List<TableRow> Rows
@@ -500,7 +500,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 		{
 			this.Table = table;
 
-			_style = new ElementStyle(table, table.Style);
+			_style = new ElementStyle(table, table.Style, table.HeadingStyle);
 
 			Parent = table;
 		}
