@@ -316,8 +316,8 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
             {
                 // The size used for fixed placement comes from this control's own Width and
                 // Height. These are zero when unset, and unset ones are not derived from the
-                // content.
-                var coordinate = Style.Position.GetPositionMeasuredFromBottomOfElement(Page.PageSize, Style.Width.Points, Style.Height.Points);
+                // content. SetFixedPosition takes the element's lower-left corner.
+                var coordinate = Style.Position.GetPositionMeasuredFromTopOfElement(Page.PageSize, Style.Width.Points, Style.Height.Points);
 
                 table.SetFixedPosition(coordinate.X.Points, coordinate.Y.Points, Style.Width.Points);
             }
