@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using CALRIBEX.LANVARO.Processing.Document;
 using CALRIBEX.LANVARO.Processing.Document.Controls;
 using Xunit;
@@ -95,6 +96,74 @@ namespace CALRIBEX.LANVARO.Tests
                 Assert.Equal("Second body Page header Page footer", pdf.Text(2));
                 Assert.True(pdf.Word(2, "footer").BoundingBox.Top < pdf.Word(2, "body").BoundingBox.Bottom);
             }
+        }
+
+        [Fact]
+        public void PagesTakeTheDocumentSizeAndOrientation()
+        {
+            var document = new Document(PageSize.A5, PageOrientation.Landscape);
+            document.AddPage().Controls.Add(new TextBlock("Wide"));
+            document.AddPage(PageSize.A5, PageOrientation.Portrait).Controls.Add(new TextBlock("Tall"));
+
+            using (var pdf = Pdf.Render(document))
+            {
+                Assert.Equal((595d, 420d), (pdf.GetPage(1).Width, pdf.GetPage(1).Height));
+                Assert.Equal((420d, 595d), (pdf.GetPage(2).Width, pdf.GetPage(2).Height));
+            }
+
+            Assert.Throws<InvalidOperationException>(() => new Document().Render(new MemoryStream()));
+        }
+
+        [Fact]
+        public void RegisteredFontIsEmbedded()
+        {
+            const string dejaVu = "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf";
+            var document = new Document();
+            document.RegisterFont("DejaVu", dejaVu);
+            var page = document.AddPage();
+            var registered = new TextBlock("Grüße €5");
+            registered.Style.Font.SetFamily("DejaVu");
+            page.Controls.Add(registered);
+            var unknown = new TextBlock("Plain");
+            unknown.Style.Font.SetFamily("Unknown");
+            page.Controls.Add(unknown);
+
+            using (var pdf = Pdf.Render(document))
+            {
+                Assert.Equal("Grüße €5 Plain", pdf.Text(1));
+                Assert.Contains("DejaVuSans", pdf.Word(1, "Grüße").FontName);
+                Assert.Equal("Helvetica", pdf.Word(1, "Plain").FontName);
+            }
+
+            Assert.Throws<ArgumentException>(() => document.RegisterFont("DejaVu", dejaVu));
+        }
+
+        [Fact]
+        public void ControlTreeGuardsItsShape()
+        {
+            var document = new Document();
+            var page = document.AddPage();
+            var table = new Table();
+            table.Header.AddHeaders("A");
+            var row = table.AddRow();
+            row.AddCell("x");
+            page.Controls.Add(table);
+            Assert.Throws<CannotAddControlsToControlException>(() => table.Controls.Add(new Panel()));
+            Assert.Throws<CannotAddControlsToControlException>(() => row.Controls.Add(new Panel()));
+
+            var outer = new Panel();
+            var inner = new Panel();
+            outer.Controls.Add(inner);
+            Assert.Throws<Exception>(() => inner.Controls.Add(outer));
+            var other = new Panel();
+            other.Controls.Add(inner);
+            Assert.Empty(outer.Controls);
+            Assert.Same(other, inner.Parent);
+
+            Pdf.Render(document).Dispose();
+            Assert.Throws<PageAlreadyRenderedException>(() => page.Controls.Add(new Panel()));
+            Assert.Throws<PageAlreadyRenderedException>(() => table.AddRow());
+            Assert.Throws<PageAlreadyRenderedException>(() => row.AddCell("y"));
         }
     }
 }
