@@ -87,7 +87,7 @@ namespace CALRIBEX.LANVARO.Tests
 
             using (var pdf = Pdf.Render(document))
             {
-                var sizes = pdf.GetPage(1).GetImages().Select(i => (Math.Round(i.Bounds.Width), Math.Round(i.Bounds.Height))).ToArray();
+                var sizes = pdf.GetPage(1).GetImages().Select(i => (Math.Round(i.BoundingBox.Width), Math.Round(i.BoundingBox.Height))).ToArray();
                 Assert.Equal(new[] { (100d, 50d), (60d, 30d), (40d, 20d), (30d, 15d) }, sizes);
             }
         }

@@ -118,8 +118,9 @@ namespace CALRIBEX.LANVARO.Tests
             using (var pdf = Pdf.Render(document))
             {
                 Assert.Equal("Picture Caption", pdf.Text(1));
-                var bounds = pdf.GetPage(1).GetImages().Single().Bounds;
+                var bounds = pdf.GetPage(1).GetImages().Single().BoundingBox;
                 Assert.Equal((80d, 40d), (Math.Round(bounds.Width), Math.Round(bounds.Height)));
+                Assert.True(bounds.Top <= pdf.Word(1, "Caption").BoundingBox.Bottom);
             }
         }
     }
