@@ -2,6 +2,7 @@ using System.IO;
 using CALRIBEX.LANVARO.Model.Document;
 using CALRIBEX.LANVARO.Processing.Document;
 using CALRIBEX.LANVARO.Processing.Document.Controls;
+using UglyToad.PdfPig;
 using Xunit;
 
 namespace CALRIBEX.LANVARO.Tests
@@ -35,14 +36,14 @@ namespace CALRIBEX.LANVARO.Tests
             var letter = new ReceiverLetter();
             new Customer().SetLetterInfo(letter);
 
-            using (var pdf = Pdf.Open(letter.Save()))
+            using (var pdf = PdfDocument.Open(letter.Save()))
             {
                 Assert.Equal("Jane Roe 12 Mill Lane Bristol", pdf.Text(1));
             }
 
             var stream = new MemoryStream();
             letter.Save(stream);
-            using (var pdf = Pdf.Open(stream.ToArray()))
+            using (var pdf = PdfDocument.Open(stream.ToArray()))
             {
                 Assert.Equal("Jane Roe 12 Mill Lane Bristol", pdf.Text(1));
             }

@@ -21,11 +21,6 @@ namespace CALRIBEX.LANVARO.Tests
             return PdfDocument.Open(stream.ToArray());
         }
 
-        public static PdfDocument Open(byte[] pdf)
-        {
-            return PdfDocument.Open(pdf);
-        }
-
         /// <summary>
         /// The words of one page (numbered from 1), joined by spaces.
         /// </summary>
