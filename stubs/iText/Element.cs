@@ -136,8 +136,7 @@ namespace iText.Layout.Element
             image.ScaleAbsolute(_width, _height);
 
             var paragraph = new Sharp.Paragraph();
-            paragraph.Add(new Sharp.Chunk(image, 0, 0, true));
-            paragraph.IndentationLeft = _marginLeft;
+            paragraph.Add(new Sharp.Chunk(image, _marginLeft, 0, true));
 
             return paragraph;
         }
@@ -321,9 +320,11 @@ namespace iText.Layout.Element
 
         internal override Sharp.IElement Build(Inherited inherited, Sharp.pdf.PdfWriter writer)
         {
+            // A fixed position given a width of 0 keeps the column widths.
+            float width = _fixedPosition?[2] ?? _width ?? 0f;
             var table = new Sharp.pdf.PdfPTable(_columnWidths)
             {
-                TotalWidth = _fixedPosition?[2] ?? _width ?? _columnWidths.Sum(),
+                TotalWidth = width > 0 ? width : _columnWidths.Sum(),
                 LockedWidth = true,
                 HorizontalAlignment = (int)_alignment,
                 KeepTogether = _keepTogether,

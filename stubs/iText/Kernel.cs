@@ -1,5 +1,6 @@
 // Stand-in for iText 7 (kernel: PDF, page sizes, colours, fonts): only the members that src/ calls,
 // handing the real work to iTextSharp.LGPLv2.Core.
+using System;
 using System.IO;
 using Sharp = iTextSharp.text;
 
@@ -82,11 +83,24 @@ namespace iText.Kernel.Colors
     public static class WebColors
     {
         /// <summary>
-        /// Takes "#rgb", "#rrggbb" or a colour name.
+        /// Takes "#rgb", "#rrggbb" or a colour name, grey names in either spelling; anything else
+        /// gives black.
         /// </summary>
         public static DeviceRgb GetRGBColor(string name)
         {
-            return new DeviceRgb(Sharp.html.WebColors.GetRgbColor(name));
+            // iTextSharp knows each grey name in one spelling only.
+            foreach (var spelling in new[] { "gray", "grey" })
+            {
+                try
+                {
+                    return new DeviceRgb(Sharp.html.WebColors.GetRgbColor(name.ToLowerInvariant().Replace("grey", "gray").Replace("gray", spelling)));
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            return new DeviceRgb(Sharp.BaseColor.Black);
         }
     }
 }

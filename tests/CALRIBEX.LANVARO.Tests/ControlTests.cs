@@ -52,7 +52,8 @@ namespace CALRIBEX.LANVARO.Tests
             panel.Style.Border.FromPoints(2, "#ff0000");
             panel.Style.SetBackgroundColor("#00ff00").SetWidthFromPoints(300);
             var inner = new Panel();
-            inner.Style.SetBackgroundColor("#0000ff");
+            // Either spelling of a grey name works; an unknown name gives black.
+            inner.Style.SetBackgroundColor("lightgray").Border.FromPoints(1, "nonsense");
             inner.Controls.Add(new TextBlock("Inner"));
             panel.Controls.Add(inner);
             page.Controls.Add(panel);
@@ -61,34 +62,39 @@ namespace CALRIBEX.LANVARO.Tests
             {
                 var outer = pdf.Fill(1, "#00ff00");
                 Assert.Equal((20d, 300d, 832d), (Math.Round(outer.Left), Math.Round(outer.Right), Math.Round(outer.Top)));
-                var content = pdf.Fill(1, "#0000ff");
+                var content = pdf.Fill(1, "#d3d3d3");
                 Assert.Equal((27d, 266d, 825d), (Math.Round(content.Left), Math.Round(content.Width), Math.Round(content.Top)));
                 Assert.Contains(pdf.GetPage(1).Paths, p => p.IsStroked && p.StrokeColor.Hex() == "#ff0000" && p.LineWidth == 2);
+                Assert.Contains(pdf.GetPage(1).Paths, p => p.IsStroked && p.StrokeColor.Hex() == "#000000" && p.LineWidth == 1);
                 Assert.Equal(266, inner.AvailableWidth);
             }
         }
 
         [Fact]
-        public void ImageControlSizesFromTheImageRatio()
+        public void ImageControlSizesFromTheImageRatioAndAligns()
         {
             var page = NewPage(out var document);
             var byWidth = new ImageControl(Png);
-            byWidth.Style.SetWidthFromPoints(100);
+            byWidth.Style.SetWidthFromPoints(100).SetHorizontalAlign(HorizontalAlign.Center);
             var byHeight = new ImageControl(Png);
-            byHeight.Style.SetHeightFromPoints(30);
+            byHeight.Style.SetHeightFromPoints(30).SetHorizontalAlign(HorizontalAlign.Right);
+            var natural = new ImageControl(Png);
+            natural.Style.SetHorizontalAlign(HorizontalAlign.Center);
             var narrow = new Panel();
             narrow.Style.SetWidthFromPoints(30);
             narrow.Controls.Add(new ImageControl(Png));
             page.Controls.Add(byWidth);
             page.Controls.Add(byHeight);
-            page.Controls.Add(new ImageControl(Png));
+            page.Controls.Add(natural);
             page.Controls.Add(narrow);
             page.Controls.Add(new ImageControl());
 
             using (var pdf = Pdf.Render(document))
             {
-                var sizes = pdf.GetPage(1).GetImages().Select(i => (Math.Round(i.BoundingBox.Width), Math.Round(i.BoundingBox.Height))).ToArray();
-                Assert.Equal(new[] { (100d, 50d), (60d, 30d), (40d, 20d), (30d, 15d) }, sizes);
+                var boxes = pdf.GetPage(1).GetImages().Select(i => (Math.Round(i.BoundingBox.Left), Math.Round(i.BoundingBox.Width), Math.Round(i.BoundingBox.Height))).ToArray();
+                // An image with its own width moves past its box, as wide as the image, to the
+                // page's centre or right edge.
+                Assert.Equal(new[] { (248d, 100d, 50d), (535d, 60d, 30d), (278d, 40d, 20d), (0d, 30d, 15d) }, boxes);
             }
         }
 
@@ -108,6 +114,10 @@ namespace CALRIBEX.LANVARO.Tests
             box("#00ff00", "LeftTop").Style.Position.SetLeftTopFromPoints(50, 100);
             box("#0000ff", "RightTop").Style.Position.SetRightTopFromPoints(50, 100);
             box("#ffff00", "RightBottom").Style.Position.SetRightBottomFromPoints(50, 100);
+            // With no width the box takes the page's width.
+            var noWidth = new TextBlock("NoWidth");
+            noWidth.Style.Position.SetLeftBottomFromPoints(50, 300);
+            page.Controls.Add(noWidth);
 
             using (var pdf = Pdf.Render(document))
             {
@@ -122,6 +132,7 @@ namespace CALRIBEX.LANVARO.Tests
                 Assert.Equal((345d, 100d, 545d, 180d), at("#ffff00"));
                 var text = pdf.Word(1, "LeftBottom").BoundingBox;
                 Assert.True(text.Bottom > 100 && text.Top < 180);
+                Assert.Equal((50d, 300d), (Math.Round(pdf.Word(1, "NoWidth").BoundingBox.Left), Math.Floor(pdf.Word(1, "NoWidth").BoundingBox.Bottom)));
             }
         }
 
