@@ -132,7 +132,8 @@ namespace CALRIBEX.LANVARO.Tests
                 Assert.Equal((345d, 100d, 545d, 180d), at("#ffff00"));
                 var text = pdf.Word(1, "LeftBottom").BoundingBox;
                 Assert.True(text.Bottom > 100 && text.Top < 180);
-                Assert.Equal((50d, 300d), (Math.Round(pdf.Word(1, "NoWidth").BoundingBox.Left), Math.Floor(pdf.Word(1, "NoWidth").BoundingBox.Bottom)));
+                var noWidthText = pdf.Word(1, "NoWidth").BoundingBox;
+                Assert.Equal((50d, 300d), (Math.Round(noWidthText.Left), Math.Floor(noWidthText.Bottom)));
             }
         }
 
