@@ -11,6 +11,13 @@ namespace CALRIBEX.LANVARO.Tests
         // A 40 x 20 pixel red PNG.
         internal static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAACgAAAAUCAIAAABwJOjsAAAAJElEQVR4nO3NMQ0AAAwEofdvupVxCwk7uy3RrGKxWCwWi8WJB336HQ594lo5AAAAAElFTkSuQmCC");
 
+        private class TemplatedPanel : StylableControl
+        {
+            public TemplatedPanel(ElementStyle templateStyle) : base(null, templateStyle)
+            {
+            }
+        }
+
         private static DocumentPage NewPage(out Document document)
         {
             document = new Document();
@@ -57,6 +64,11 @@ namespace CALRIBEX.LANVARO.Tests
             inner.Controls.Add(new TextBlock("Inner"));
             panel.Controls.Add(inner);
             page.Controls.Add(panel);
+            // A control whose margin comes from its template lays out the same way.
+            var templated = new TemplatedPanel(panel.Style);
+            templated.Style.SetWidthFromPoints(300);
+            templated.Controls.Add(new TextBlock("Templated"));
+            page.Controls.Add(templated);
 
             using (var pdf = Pdf.Render(document))
             {
@@ -67,6 +79,8 @@ namespace CALRIBEX.LANVARO.Tests
                 Assert.Contains(pdf.GetPage(1).Paths, p => p.IsStroked && p.StrokeColor.Hex() == "#ff0000" && p.LineWidth == 2);
                 Assert.Contains(pdf.GetPage(1).Paths, p => p.IsStroked && p.StrokeColor.Hex() == "#000000" && p.LineWidth == 1);
                 Assert.Equal(266, inner.AvailableWidth);
+                var second = pdf.Fills(1).Last(f => f.Color == "#00ff00").Box;
+                Assert.Equal((20d, 300d), (Math.Round(second.Left), Math.Round(second.Right)));
             }
         }
 

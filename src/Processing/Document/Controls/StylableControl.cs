@@ -89,8 +89,8 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
         /// </summary>
         private float[] GetTableColumnSizes()
         {
-            float leftMargin = Style.Margin.Left.Points;
-            float rightMargin = Style.Margin.Right.Points;
+            float leftMargin = Style.AppliedStyle.Margin.Left.Points;
+            float rightMargin = Style.AppliedStyle.Margin.Right.Points;
             
             bool hasLeftMargin = leftMargin > 0.0f;
             bool hasRightMargin = rightMargin > 0.0f;
@@ -130,8 +130,8 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
             bool hasTopMargin = margin.Top.Points > 0.0f;
             bool hasBottomMargin = margin.Bottom.Points > 0.0f;
 
-            // The table is built from this control's own margins. The cells below are built from
-            // the applied style's margins, and the two must agree on which margin columns exist.
+            // The table's columns and the cells below are both built from the applied style's
+            // margins, so they agree on which margin columns exist.
             iText.Layout.Element.Table table = new iText.Layout.Element.Table(this.GetTableColumnSizes());
 
             table.SetHorizontalAlignment(HorizontalAlignment.LEFT);
