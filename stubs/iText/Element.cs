@@ -320,11 +320,9 @@ namespace iText.Layout.Element
 
         internal override Sharp.IElement Build(Inherited inherited, Sharp.pdf.PdfWriter writer)
         {
-            // A fixed position given a width of 0 keeps the column widths.
-            float width = _fixedPosition?[2] ?? _width ?? 0f;
             var table = new Sharp.pdf.PdfPTable(_columnWidths)
             {
-                TotalWidth = width > 0 ? width : _columnWidths.Sum(),
+                TotalWidth = _fixedPosition?[2] ?? _width ?? _columnWidths.Sum(),
                 LockedWidth = true,
                 HorizontalAlignment = (int)_alignment,
                 KeepTogether = _keepTogether,

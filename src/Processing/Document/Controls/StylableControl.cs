@@ -316,10 +316,11 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
             {
                 // The size used for fixed placement comes from this control's own Width and
                 // Height. These are zero when unset, and unset ones are not derived from the
-                // content. SetFixedPosition takes the element's lower-left corner.
+                // content. SetFixedPosition takes the element's lower-left corner, and the table
+                // keeps its available width, the page's when no Width is set.
                 var coordinate = Style.Position.GetPositionMeasuredFromTopOfElement(Page.PageSize, Style.Width.Points, Style.Height.Points);
 
-                table.SetFixedPosition(coordinate.X.Points, coordinate.Y.Points, Style.Width.Points);
+                table.SetFixedPosition(coordinate.X.Points, coordinate.Y.Points, this.AvailableWidth);
             }
 
             // Passes the finished table up to the parent's container, skipping this control's own
