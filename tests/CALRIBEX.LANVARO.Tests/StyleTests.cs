@@ -64,13 +64,8 @@ namespace CALRIBEX.LANVARO.Tests
             var applied = style.AppliedStyle;
             Assert.Equal((0f, 9f), (applied.Margin.Left.Points, applied.Margin.Bottom.Points));
             Assert.Equal(5f, applied.Padding.Top.Points);
-            // Left alone does not set a border style: the template's whole border applies.
-            Assert.Equal((1f, "#ff0000"), (applied.Border.Left.Width.Points, applied.Border.Left.Color));
-            style.Border.Right.FromPoints(3);
-            style.Border.Bottom.FromPoints(3);
-            Assert.True(style.Border.IsSet);
-            Assert.Equal(0f, style.AppliedStyle.Border.Top.Width.Points);
-            Assert.True(NewStyle().Border.Top.FromPoints(1).Border.IsSet);
+            // One side set makes the whole border this style's own.
+            Assert.Equal((3f, "#000000", 0f), (applied.Border.Left.Width.Points, applied.Border.Left.Color, applied.Border.Top.Width.Points));
         }
 
         [Fact]

@@ -93,9 +93,8 @@ namespace CALRIBEX.LANVARO.Processing.Document
             get
             {
                 
-                // && binds tighter than ||, so this is true when Top is set or when Left, Right
-                // and Bottom are all set.
-                return Top.IsSet || Left.IsSet && Right.IsSet && Bottom.IsSet;
+                // True once any side is set.
+                return Top.IsSet || Left.IsSet || Right.IsSet || Bottom.IsSet;
             }
         }
         public BorderStyle(ElementStyle owner)
