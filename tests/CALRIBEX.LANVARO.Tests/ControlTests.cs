@@ -93,7 +93,7 @@ namespace CALRIBEX.LANVARO.Tests
             var byHeight = new ImageControl(Png);
             byHeight.Style.SetHeightFromPoints(30).SetHorizontalAlign(HorizontalAlign.Right);
             var natural = new ImageControl(Png);
-            natural.Style.SetHorizontalAlign(HorizontalAlign.Center);
+            natural.Style.SetHorizontalAlign(HorizontalAlign.Center).Padding.FromPoints(20);
             var narrow = new Panel();
             narrow.Style.SetWidthFromPoints(30);
             narrow.Controls.Add(new ImageControl(Png));

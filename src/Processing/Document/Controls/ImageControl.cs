@@ -58,14 +58,17 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 
             image.ScaleAbsolute(width, height);
 
+            // The parent's content width less this control's own margin, border and padding.
+            float space = this.Parent.ContentWidth - (this.AvailableWidth - this.ContentWidth);
+
             switch(Style.AppliedStyle.HorizontalAlign)
             {
                 case HorizontalAlign.Center:
-                    // Centres by padding the left margin with half of the parent's spare width.
-                    image.SetMarginLeft((this.Parent.ContentWidth - width) / 2);
+                    // Centres by padding the left margin with half of the spare width.
+                    image.SetMarginLeft((space - width) / 2);
                     break;
                 case HorizontalAlign.Right:
-                    image.SetMarginLeft(this.Parent.ContentWidth - width);
+                    image.SetMarginLeft(space - width);
                     break;
             }
 
