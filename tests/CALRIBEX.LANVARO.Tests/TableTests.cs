@@ -74,6 +74,7 @@ namespace CALRIBEX.LANVARO.Tests
         public void LastCellOfAShortRowSpansTheRemainingColumns()
         {
             var table = NewTable(out var document, "A", "B", "C");
+            table.Header.Cells[0].ColSpan = 2;
             table.RowStyle.SetHorizontalAlign(HorizontalAlign.Right);
             var row = table.AddRow();
             row.AddCell("first");
@@ -82,7 +83,7 @@ namespace CALRIBEX.LANVARO.Tests
             using (var pdf = Pdf.Render(document))
             {
                 Assert.Equal(595, pdf.Word(1, "spanning").BoundingBox.Right, 0);
-                Assert.Equal(198, pdf.Word(1, "first").BoundingBox.Right, 0);
+                Assert.Equal(149, pdf.Word(1, "first").BoundingBox.Right, 0);
             }
         }
 

@@ -93,9 +93,9 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 				if (cell.Style.AppliedStyle.Width.HasSize)
 				{
 					fixedSpace += cell.Style.AppliedStyle.Width.Points;
-					// This counts fixed-width cells despite its name; they are subtracted from the
+					// This counts fixed-width columns despite its name; they are subtracted from the
 					// column count below.
-					autoSizeCellsCount++;
+					autoSizeCellsCount += cell.ColSpan;
 				}
 			}
 
@@ -117,7 +117,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 				}
 				else
 				{
-					size = pointsPerCell / cell.ColSpan;
+					size = pointsPerCell;
 				}
 
 				for (int j = 0; j < cell.ColSpan; j++)
@@ -409,8 +409,8 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 		}
 
         /// <summary>
-        /// Sums the header column widths under this cell's span, starting at its own index; assumes
-        /// row and header cells line up by index.
+        /// Sums the column widths under this cell's span, starting after the columns that the
+        /// cells before it span.
         /// </summary>
         public override float AvailableWidth
         {
@@ -421,12 +421,12 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 				if (Row != null && i >= 0)
 				{
 					float availableWidth = 0;
+					var sizes = Row.Table.GetTableColumnSizes();
+					int column = Row.Cells.Take(i).Sum(c => c.ColSpan);
 
 					for (int j = 0; j < ColSpan; j++)
 					{
-						var cell = Row.Table.Header.Cells[i + j];
-
-						availableWidth += cell.AvailableWidth;
+						availableWidth += sizes[column + j];
 					}
 
 					return availableWidth;
@@ -465,7 +465,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 
 		/// <summary>
 		/// The last cell with no explicit span stretches over the remaining header columns.
-		/// Example: 4 header cells, 2 row cells gives the last one 4 - 2 + 1 = 3.
+		/// Example: 4 header columns and one cell before it of span 1 give the last one 4 - 1 = 3.
 		/// </summary>
 		public int ColSpan
 		{
@@ -473,7 +473,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 			{
 				if (_colSpan == 1 && Row.Cells.LastOrDefault() == this)
 				{
-					return Row.Table.Header.Cells.Count - Row.Cells.Count + 1;
+					return Row.Table.Header.CellCount - Row.Cells.Take(Row.Cells.Count - 1).Sum(c => c.ColSpan);
 				}
 
 				return _colSpan;
@@ -568,13 +568,13 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 
 					if (i >= 0)
 					{
-						// Indexed by header cell, while the sizes array holds one entry per
-						// spanned column, so after a spanning header the index points at an
-						// earlier column.
+						// The sizes array holds one entry per spanned column, so this cell starts
+						// after the columns that the header cells before it span.
 						var sizes = this.Header.Table.GetTableColumnSizes();
-						if (i < sizes.Length)
+						var column = this.Header.Cells.Take(i).Sum(c => c.ColSpan);
+						if (column < sizes.Length)
 						{
-							return sizes[i];
+							return sizes.Skip(column).Take(ColSpan).Sum();
 						}
 
 						return Parent.AvailableWidth;
