@@ -85,7 +85,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 		internal float[] GetTableColumnSizes()
 		{
 			int columnCount = GetColumnCount();
-			int autoSizeCellsCount = 0;
+			int fixedSizeColumnsCount = 0;
 			float fixedSpace = 0;
 
 			foreach (var cell in this.Header.Cells)
@@ -93,15 +93,13 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 				if (cell.Style.AppliedStyle.Width.HasSize)
 				{
 					fixedSpace += cell.Style.AppliedStyle.Width.Points;
-					// This counts fixed-width columns despite its name; they are subtracted from the
-					// column count below.
-					autoSizeCellsCount += cell.ColSpan;
+					fixedSizeColumnsCount += cell.ColSpan;
 				}
 			}
 
 			// Divides by zero when every column has a fixed width, giving infinity or NaN for the
 			// float result.
-			float pointsPerCell = (this.ContentWidth - fixedSpace) / (columnCount - autoSizeCellsCount);
+			float pointsPerAutoSizeColumn = (this.ContentWidth - fixedSpace) / (columnCount - fixedSizeColumnsCount);
 
 			List<float> sizes = new List<float>();
 
@@ -117,7 +115,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 				}
 				else
 				{
-					size = pointsPerCell;
+					size = pointsPerAutoSizeColumn;
 				}
 
 				for (int j = 0; j < cell.ColSpan; j++)
@@ -222,19 +220,19 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 		/// </summary>
 		internal int GetColumnCount()
 		{
-			int cellsPerRow = 0;
+			int columnsPerRow = 0;
 			
 			if (this.Rows.Count > 0)
 			{
-				cellsPerRow = this.Rows.Select(i => i).Max(i => i.CellCount);
+				columnsPerRow = this.Rows.Select(i => i).Max(i => i.ColumnCount);
 			}
 
-			if (Header.CellCount > cellsPerRow)
+			if (Header.ColumnCount > columnsPerRow)
 			{
-				return Header.CellCount;
+				return Header.ColumnCount;
 			}
 			
-			return cellsPerRow;
+			return columnsPerRow;
 		}
 
 		/// <summary>
@@ -473,7 +471,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 			{
 				if (_colSpan == 1 && Row.Cells.LastOrDefault() == this)
 				{
-					return Row.Table.Header.CellCount - Row.Cells.Take(Row.Cells.Count - 1).Sum(c => c.ColSpan);
+					return Row.Table.Header.ColumnCount - Row.Cells.Take(Row.Cells.Count - 1).Sum(c => c.ColSpan);
 				}
 
 				return _colSpan;
@@ -515,7 +513,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 		/// <summary>
 		/// Sums spans, so one header cell with ColSpan 2 counts as two columns.
 		/// </summary>
-		internal int CellCount
+		internal int ColumnCount
 		{
 			get
 			{
@@ -684,7 +682,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 			get { return _cells; }
 		}
 
-		internal int CellCount
+		internal int ColumnCount
 		{
 			get
 			{
