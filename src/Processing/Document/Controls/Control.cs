@@ -141,7 +141,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
         {
             foreach (var control in this.Controls)
             {
-                (control as Control).Render();
+                control.Render();
             }
         }
 
@@ -149,7 +149,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
         {
             foreach (var control in this.Controls)
             {
-                (control as Control).PreRender();
+                control.PreRender();
             }
         }
 

@@ -224,7 +224,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 			
 			if (this.Rows.Count > 0)
 			{
-				columnsPerRow = this.Rows.Select(i => i).Max(i => i.ColumnCount);
+				columnsPerRow = this.Rows.Max(i => i.ColumnCount);
 			}
 
 			if (Header.ColumnCount > columnsPerRow)
@@ -517,7 +517,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 		{
 			get
 			{
-				return Cells.Select(i => i).Sum(i => i.ColSpan);
+				return Cells.Sum(i => i.ColSpan);
 			}
 		}
 
@@ -686,7 +686,7 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 		{
 			get
 			{
-				return Cells.Select(i => i).Sum(i => i.ColSpan);
+				return Cells.Sum(i => i.ColSpan);
 			}
 		}
 
