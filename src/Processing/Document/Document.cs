@@ -171,7 +171,6 @@ namespace CALRIBEX.LANVARO.Processing.Document
             // before rendering.
             var page = Pages.First();
             var pageSize = new iText.Kernel.Geom.PageSize(page.PageSize.Width.Points, page.PageSize.Height.Points);
-            var margin = Style.AppliedStyle.Margin;
 
 
             _writer = new PdfWriter(stream);

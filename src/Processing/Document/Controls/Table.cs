@@ -151,19 +151,10 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 		}
 
 		/// <summary>
-		/// Cells carry their own styles from GetTableCell; row borders and heights read here are
-		/// not applied.
+		/// Cells carry their own styles from GetTableCell.
 		/// </summary>
 		private void RenderRow(iText.Layout.Element.Table table, TableRow row, int rowIndex)
 		{
-			var rowStyle = row.Style.AppliedStyle;
-
-			var rowBorders = rowStyle.Border;
-
-			var tableBorders = this.Style.AppliedStyle.Border;
-
-			var rowHeights = rowStyle.Height;
-
 			for (int i = 0; i < row.Cells.Count; i++)
 			{
 				var cell = row.Cells[i].GetTableCell();
@@ -271,8 +262,6 @@ namespace CALRIBEX.LANVARO.Processing.Document.Controls
 		/// </summary>
 		public static void SetCellStyle(Cell cell, AppliedStyle style)
 		{
-            var border = style.Border;
-
 			// A height of zero or less leaves the minimum height to iText.
 			if (style.Height.Points > 0)
             {
