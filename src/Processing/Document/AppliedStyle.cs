@@ -85,7 +85,7 @@ namespace CALRIBEX.LANVARO.Processing.Document
                 return GetValueOrTemplated(i => i.PageBreakInside, PageBreakInside.Auto);
             }
         }
-        #region FontFamily
+        #region FontColor
 
         public string FontColor
         {
@@ -130,7 +130,7 @@ namespace CALRIBEX.LANVARO.Processing.Document
             }
         }
         #endregion
-        #region Font
+        #region FontFamily
         public string FontFamily
         {
             get

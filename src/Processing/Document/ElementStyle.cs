@@ -213,17 +213,17 @@ namespace CALRIBEX.LANVARO.Processing.Document
             Height = new Size(height, type);
             return this;
         }
-        public ElementStyle SetHeightFromMillimeter(float width)
+        public ElementStyle SetHeightFromMillimeter(float height)
         {
-            return SetHeight(width, SizeType.Millimeter);
+            return SetHeight(height, SizeType.Millimeter);
         }
-        public ElementStyle SetHeightFromInch(float width)
+        public ElementStyle SetHeightFromInch(float height)
         {
-            return SetHeight(width, SizeType.Inch);
+            return SetHeight(height, SizeType.Inch);
         }
-        public ElementStyle SetHeightFromPoints(float width)
+        public ElementStyle SetHeightFromPoints(float height)
         {
-            return SetHeight(width, SizeType.Points);
+            return SetHeight(height, SizeType.Points);
         }
         public ElementStyle SetHorizontalAlign(HorizontalAlign alignment)
         {
